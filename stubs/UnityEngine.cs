@@ -1,7 +1,6 @@
-// A plain stand-in for the Unity engine, which is not rebuilt here. It holds only the members the
-// scripts call, and what the engine does for them: objects with components and child transforms,
-// the scene load, messages, frames, coroutines and game time. The example program drives it
-// through Engine, which stands for the engine's own loop.
+// A plain stand-in for the Unity engine, not rebuilt here: only the members the scripts call, and
+// what the engine does for them (objects, components, messages, coroutines, time). Engine stands
+// for the engine's own loop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -122,7 +121,7 @@ public static class Debug {
 
 public class GameObject {
     public string name;
-    public string tag = "Untagged";
+    public string tag;
     public bool activeSelf { get; private set; } = true;
     public readonly Transform transform;
     internal readonly List<Component> components = new List<Component>();
