@@ -65,7 +65,7 @@ public static class Engine {
                 b.awoken = true;
                 Send(b, "Awake");
             }
-            coroutines.RemoveAll(c => !on && c.owner == b);
+            if (!on) coroutines.RemoveAll(c => c.owner == b);
             Send(b, on ? "OnEnable" : "OnDisable");
         }
         foreach (Transform child in go.transform.children.ToArray()) Refresh(child.gameObject);
