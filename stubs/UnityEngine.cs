@@ -30,7 +30,7 @@ public static class Engine {
         loading = true;
         build();
         loading = false;
-        foreach (GameObject go in objects.ToArray()) Refresh(go);
+        foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToArray()) Refresh(go);
     }
 
     // One frame: Start for behaviours not yet started, Update, then the coroutines whose wait is over.
