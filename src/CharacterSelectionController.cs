@@ -7,11 +7,11 @@ using System.Collections;
 /// CarN, PlayerN, TransformationN and Cp/pp index n-1.
 /// </summary>
 public class CharacterSelectionController : MonoBehaviour {
-    private GameObject gpuic;
+    private GameObject gamePlayUI;
     public EasyJoystick joystick;
 	public GameObject[] Cp;
  	public GameObject[] pp;
-    private GameObject mc;
+    private GameObject mainCamera;
     public GameObject Car1;
     public GameObject Car2;
     public GameObject Car3;
@@ -26,16 +26,16 @@ public class CharacterSelectionController : MonoBehaviour {
         void Awake()
     {
         // Looked up in Awake because SelectPlayer, called next, already sets the camera target.
-        mc = GameObject.FindGameObjectWithTag("MainCamera");
+        mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
         PlayerPrefs.GetInt("SelectedPlayer");
         SelectPlayer();
     }
 
     // Use this for initialization
     void Start () {
-        // Found only in Start, so the On...Down handlers must not run before Start or gpuic is
+        // Found only in Start, so the On...Down handlers must not run before Start or gamePlayUI is
         // still null.
-        gpuic = GameObject.FindGameObjectWithTag("GameControllerUI");
+        gamePlayUI = GameObject.FindGameObjectWithTag("GameControllerUI");
 	}
 	
 	// Update is called once per frame
@@ -51,7 +51,7 @@ public class CharacterSelectionController : MonoBehaviour {
 			Car1.SetActive (true);
 			Cp [0].SetActive (true);
 			pp [0].SetActive (true);
-            mc.GetComponent<VehicleCamera>().target = Car1.transform;
+            mainCamera.GetComponent<VehicleCamera>().target = Car1.transform;
             Car2.SetActive(false);
             Car3.SetActive(false);
 
@@ -61,7 +61,7 @@ public class CharacterSelectionController : MonoBehaviour {
 			Cp [1].SetActive (true);
 			pp [1].SetActive (true);
 			Car2.SetActive(true);
-            mc.GetComponent<VehicleCamera>().target = Car2.transform;
+            mainCamera.GetComponent<VehicleCamera>().target = Car2.transform;
             Car1.SetActive(false);
             Car3.SetActive(false);
         }
@@ -72,7 +72,7 @@ public class CharacterSelectionController : MonoBehaviour {
 			Car3.SetActive(true);
 			// Car3 is followed through its first child rather than its root; the other two cars
 			// are followed through the root.
-			mc.GetComponent<VehicleCamera>().target = Car3.gameObject.transform.GetChild(0).gameObject.transform;
+			mainCamera.GetComponent<VehicleCamera>().target = Car3.gameObject.transform.GetChild(0).gameObject.transform;
             Car1.SetActive(false);
             Car2.SetActive(false);
         }
@@ -83,11 +83,11 @@ public class CharacterSelectionController : MonoBehaviour {
         // The car is switched off before its pose is copied; an inactive object's transform still
         // holds its last position and rotation.
         Car1.SetActive(false);
-        gpuic.GetComponent<GamePlayUIController>().HideControls();
+        gamePlayUI.GetComponent<GamePlayUIController>().HideControls();
         Transformation1.transform.position = Car1.transform.position;
         Transformation1.transform.rotation = Car1.transform.rotation;
         Transformation1.SetActive(true);
-        mc.GetComponent<VehicleCamera>().target = Transformation1.gameObject.transform.GetChild(0).gameObject.transform;
+        mainCamera.GetComponent<VehicleCamera>().target = Transformation1.gameObject.transform.GetChild(0).gameObject.transform;
         // Controls stay hidden until the coroutine finishes. It waits in scaled time, so a time
         // scale of zero keeps them hidden, and deactivating this object stops it before
         // ShowControls runs.
@@ -104,14 +104,14 @@ public class CharacterSelectionController : MonoBehaviour {
         Player1.transform.position = Transformation1.transform.position;
         Player1.transform.rotation = Transformation1.transform.rotation;
         Player1.SetActive(true);
-        mc.GetComponent<VehicleCamera>().target = Player1.gameObject.transform.GetChild(0).gameObject.transform; 
+        mainCamera.GetComponent<VehicleCamera>().target = Player1.gameObject.transform.GetChild(0).gameObject.transform; 
 
 
         // Joystick axes are pointed at the robot only here; turning back into a car does not
         // reassign them.
         joystick.XAxisTransform = Player1.transform;
         joystick.YAxisTransform = Player1.transform;
-        gpuic.GetComponent<GamePlayUIController>().ShowControls();
+        gamePlayUI.GetComponent<GamePlayUIController>().ShowControls();
     }
        public void OnCarOneDown()
     {
@@ -119,14 +119,14 @@ public class CharacterSelectionController : MonoBehaviour {
         // animation.
         GamePlayUIController.isCarSelected = true;
         Player1.SetActive(false);
-        gpuic.GetComponent<GamePlayUIController>().HideControls();
+        gamePlayUI.GetComponent<GamePlayUIController>().HideControls();
         Transformation1.transform.position = Player1.transform.position;
         Transformation1.transform.rotation = Player1.transform.rotation;
         Transformation1.SetActive(true);
         // Only the change back to a car plays "Reverse"; the change to a robot plays no named
         // state and relies on whatever the Animator starts in.
         Transformation1.GetComponent<Animator>().Play("Reverse");
-        mc.GetComponent<VehicleCamera>().target = Transformation1.gameObject.transform.GetChild(0).gameObject.transform;
+        mainCamera.GetComponent<VehicleCamera>().target = Transformation1.gameObject.transform.GetChild(0).gameObject.transform;
 
         StartCoroutine(WaitCar1());
       
@@ -138,19 +138,19 @@ public class CharacterSelectionController : MonoBehaviour {
         Car1.transform.position = Transformation1.transform.position;
         Car1.transform.rotation = Transformation1.transform.rotation;
         Car1.SetActive(true);
-        mc.GetComponent<VehicleCamera>().target = Car1.transform;
-        gpuic.GetComponent<GamePlayUIController>().ShowControls();
+        mainCamera.GetComponent<VehicleCamera>().target = Car1.transform;
+        gamePlayUI.GetComponent<GamePlayUIController>().ShowControls();
     }
 
     public void OnCharacterTwoDown()
     {
         GamePlayUIController.isCarSelected = false;
         Car2.SetActive(false);
-        gpuic.GetComponent<GamePlayUIController>().HideControls();
+        gamePlayUI.GetComponent<GamePlayUIController>().HideControls();
         Transformation2.transform.position = Car2.transform.position;
         Transformation2.transform.rotation = Car2.transform.rotation;
         Transformation2.SetActive(true);
-        mc.GetComponent<VehicleCamera>().target = Transformation2.gameObject.transform.GetChild(0).gameObject.transform;
+        mainCamera.GetComponent<VehicleCamera>().target = Transformation2.gameObject.transform.GetChild(0).gameObject.transform;
         StartCoroutine(Wait2());
        
     }
@@ -161,23 +161,23 @@ public class CharacterSelectionController : MonoBehaviour {
         Player2.transform.position = Transformation2.transform.position;
         Player2.transform.rotation = Transformation2.transform.rotation;
         Player2.SetActive(true);
-        mc.GetComponent<VehicleCamera>().target = Player2.gameObject.transform.GetChild(0).gameObject.transform; 
+        mainCamera.GetComponent<VehicleCamera>().target = Player2.gameObject.transform.GetChild(0).gameObject.transform; 
         
         joystick.XAxisTransform = Player2.transform;
         joystick.YAxisTransform = Player2.transform;
 
-        gpuic.GetComponent<GamePlayUIController>().ShowControls();
+        gamePlayUI.GetComponent<GamePlayUIController>().ShowControls();
     }
 		public void OnCarTwoDown()
     {
         GamePlayUIController.isCarSelected = true;
         Player2.SetActive(false);
-        gpuic.GetComponent<GamePlayUIController>().HideControls();
+        gamePlayUI.GetComponent<GamePlayUIController>().HideControls();
         Transformation2.transform.position = Player2.transform.position;
         Transformation2.transform.rotation = Player2.transform.rotation;
         Transformation2.SetActive(true);
         Transformation2.GetComponent<Animator>().Play("Reverse");
-        mc.GetComponent<VehicleCamera>().target = Transformation2.gameObject.transform.GetChild(0).gameObject.transform;
+        mainCamera.GetComponent<VehicleCamera>().target = Transformation2.gameObject.transform.GetChild(0).gameObject.transform;
 
         StartCoroutine(WaitCar2());
        
@@ -189,20 +189,20 @@ public class CharacterSelectionController : MonoBehaviour {
         Car2.transform.position = Transformation2.transform.position;
         Car2.transform.rotation = Transformation2.transform.rotation;
         Car2.SetActive(true);
-        mc.GetComponent<VehicleCamera>().target = Car2.transform;
-        gpuic.GetComponent<GamePlayUIController>().ShowControls();
+        mainCamera.GetComponent<VehicleCamera>().target = Car2.transform;
+        gamePlayUI.GetComponent<GamePlayUIController>().ShowControls();
     }
     public void OnCharacterThreeDown()
     {
         GamePlayUIController.isCarSelected = false;
         Car3.SetActive(false);
-        gpuic.GetComponent<GamePlayUIController>().HideControls();
+        gamePlayUI.GetComponent<GamePlayUIController>().HideControls();
 		// Car3's pose is read from its first child, matching the object the camera follows for it
 		// in SelectPlayer.
 		Transformation3.transform.position = Car3.gameObject.transform.GetChild(0).gameObject.transform.position;
 		Transformation3.transform.rotation = Car3.gameObject.transform.GetChild(0).gameObject.transform.rotation;
         Transformation3.SetActive(true);
-        mc.GetComponent<VehicleCamera>().target = Transformation3.gameObject.transform.GetChild(0).gameObject.transform;
+        mainCamera.GetComponent<VehicleCamera>().target = Transformation3.gameObject.transform.GetChild(0).gameObject.transform;
         StartCoroutine(Wait3());
        
     }
@@ -213,25 +213,25 @@ public class CharacterSelectionController : MonoBehaviour {
         Player3.transform.position = Transformation3.transform.position;
         Player3.transform.rotation = Transformation3.transform.rotation;
         Player3.SetActive(true);
-        mc.GetComponent<VehicleCamera>().target = Player3.gameObject.transform.GetChild(0).gameObject.transform; 
+        mainCamera.GetComponent<VehicleCamera>().target = Player3.gameObject.transform.GetChild(0).gameObject.transform; 
         
         joystick.XAxisTransform = Player3.transform;
         joystick.YAxisTransform = Player3.transform;
         
-        gpuic.GetComponent<GamePlayUIController>().ShowControls();
+        gamePlayUI.GetComponent<GamePlayUIController>().ShowControls();
     }
 		public void OnCarThreeDown()
     {
         GamePlayUIController.isCarSelected = true;
         Player3.SetActive(false);
-        gpuic.GetComponent<GamePlayUIController>().HideControls();
+        gamePlayUI.GetComponent<GamePlayUIController>().HideControls();
         // Likewise Player3's pose is read from its first child, while Player1 and Player2 use
         // their roots.
         Transformation3.transform.position = Player3.transform.GetChild(0).transform.position;
         Transformation3.transform.rotation = Player3.transform.GetChild(0).transform.rotation;
         Transformation3.SetActive(true);
         Transformation3.GetComponent<Animator>().Play("Reverse");
-        mc.GetComponent<VehicleCamera>().target = Transformation3.gameObject.transform.GetChild(0).gameObject.transform;
+        mainCamera.GetComponent<VehicleCamera>().target = Transformation3.gameObject.transform.GetChild(0).gameObject.transform;
 
         StartCoroutine(WaitCar3());
       
@@ -243,7 +243,7 @@ public class CharacterSelectionController : MonoBehaviour {
         Car3.transform.position = Transformation3.transform.position;
         Car3.transform.rotation = Transformation3.transform.rotation;
         Car3.SetActive(true);
-		mc.GetComponent<VehicleCamera>().target = Car3.transform.GetChild(0).gameObject.transform;
-        gpuic.GetComponent<GamePlayUIController>().ShowControls();
+		mainCamera.GetComponent<VehicleCamera>().target = Car3.transform.GetChild(0).gameObject.transform;
+        gamePlayUI.GetComponent<GamePlayUIController>().ShowControls();
     }
 }
