@@ -11,8 +11,7 @@ public class JoystickEvent : MonoBehaviour {
     public Transform[] Robot;
 	// Use this for initialization
 	void Start () {
-        int a= PlayerPrefs.GetInt("SelectedPlayer");
-		Robot [a - 1].GetComponent<Animator> ();
+		Robot [PlayerPrefs.GetInt("SelectedPlayer") - 1].GetComponent<Animator> ();
 	}
 	
 	// Update is called once per frame
